@@ -1,5 +1,4 @@
 namespace Drasalix.FelixNet {
-    [System.ComponentModel.DesignerCategory("code")]
     partial class ConnectionPopup : PopupWindow {
         private System.ComponentModel.IContainer components;
 

@@ -1,12 +1,9 @@
 using System.Windows.Forms;
 using System.ComponentModel;
-using Drasalix.Felix;
 using drasalix.felix;
-using drasalix.positioner;
 using drasalix.helix.net;
 using drasalix.helix.core;
 using drasalix.helix;
-using drasalix.felix.model;
 
 namespace Drasalix.FelixNet {
     [DesignerCategory("code")]

@@ -1,6 +1,5 @@
 using System;
 using Drasalix.RapidLayout;
-using Drasalix.RapidLayout.Specify;
 using Drasalix.RapidLayout.DesignHelper;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
@@ -12,7 +11,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections;
-using Drasalix.RapidLayout.Collections;
 
 using drasalix.felix;
 using drasalix.helix;

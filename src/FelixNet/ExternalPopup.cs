@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Drasalix.VisualDesign;
 using Drasalix.RapidLayout;
-using Drasalix.RapidLayout.Designer;
 using EnvDTE;
 
 
