@@ -246,7 +246,7 @@ namespace drasalix.helix {
 					releasedGaps.Add(gap);
 					return;
 				}
-				double scale = owner.isBar() || owner.isCollapsed() ? AxisSolver.WEAK : 1;
+				double scale = owner.isBar() || (owner.isCollapsed() && side % 2 == 1) ? AxisSolver.WEAK : 1;
 				if (to != null && to.isCollapsed() && connection.getConnectionSide() % 2 == 1) {
 					solver.equal(gap, 0, AxisSolver.STRONG * scale, connection);
 				} else if (connection.isBaseline() && !horizontal && to != null && !to.isBar() && !owner.isBar()) {
