@@ -1,0 +1,23 @@
+using System.Drawing;
+
+namespace drasalix.chess.graphics {
+	public class CColor {
+		Color color;
+
+		public CColor(Color color) {
+			this.color = color;
+		}
+
+		public CColor(int red, int green, int blue, int alpha) {
+			color = Color.FromArgb(alpha, red, green, blue);
+		}
+
+		public Color get() {
+			return color;
+		}
+
+		public bool isTransparent() {
+			return color.A == 0;
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using drasalix.chess.geom;
+
+namespace drasalix.chess.mouse {
+	/// <summary>
+	/// A mouse event at a point of the board or of a layer.
+	/// </summary>
+	public class MouseEvent {
+		int id;
+		int modifiers;
+		int x;
+		int y;
+		int clickCount;
+		bool popupTrigger;
+
+		public MouseEvent(int id, int modifiers, int x, int y, int clickCount, bool popupTrigger) {
+			this.id = id;
+			this.modifiers = modifiers;
+			this.x = x;
+			this.y = y;
+			this.clickCount = clickCount;
+			this.popupTrigger = popupTrigger;
+		}
+
+		public int getID() {
+			return id;
+		}
+
+		public int getModifiers() {
+			return modifiers;
+		}
+
+		public int getX() {
+			return x;
+		}
+
+		public int getY() {
+			return y;
+		}
+
+		public Point getPoint() {
+			return new Point(x, y);
+		}
+
+		public int getClickCount() {
+			return clickCount;
+		}
+
+		public bool isPopupTrigger() {
+			return popupTrigger;
+		}
+
+		/// <summary>
+		/// The same event at another point.
+		/// </summary>
+		public MouseEvent at(Point point) {
+			return new MouseEvent(id, modifiers, point.x, point.y, clickCount, popupTrigger);
+		}
+	}
+}
