@@ -59,14 +59,14 @@ namespace drasalix.chess {
 			return selected;
 		}
 
-		public void select() {
+		public virtual void select() {
 			selected = true;
 			if (getBoard() != null) {
 				getBoard().pieceSelected(this);
 			}
 		}
 
-		public void deselect() {
+		public virtual void deselect() {
 			selected = false;
 			if (getBoard() != null) {
 				getBoard().pieceDeselected(this);
