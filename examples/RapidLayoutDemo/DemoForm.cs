@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using Drasalix.RapidLayout;
@@ -8,7 +10,8 @@ namespace RapidLayoutDemo
 	/// <summary>
 	/// A form laid out by a RapidLayoutPanel, made with the calls a designer writes: a name on
 	/// one line with its label, notes that take the spare room, and OK and Cancel at the bottom
-	/// right, as wide as each other, below a guide.
+	/// right, as wide as each other, below a guide. A right click on the panel shows its
+	/// designer's verbs, as the forms designer does.
 	/// </summary>
 	public class DemoForm : Form
 	{
@@ -19,12 +22,30 @@ namespace RapidLayoutDemo
 		HorizontalGuide horizontalGuide1;
 		Button okButton;
 		Button cancelButton;
+		ComponentDesigner designer;
 
 		public DemoForm()
 		{
 			InitializeComponent();
 			rapidLayoutPanel1.PackResizable();
 			ClientSize = new Size(420, 300);
+			// The host's part: it gets the panel's designer, and reads its verbs for a menu. The
+			// designer is not initialized, since that needs a design surface.
+			designer = (ComponentDesigner) TypeDescriptor.CreateDesigner(rapidLayoutPanel1, typeof(IDesigner));
+			rapidLayoutPanel1.MouseUp += new MouseEventHandler(this.rapidLayoutPanel1_MouseUp);
+		}
+
+		void rapidLayoutPanel1_MouseUp(object sender, MouseEventArgs e)
+		{
+			if(e.Button != MouseButtons.Right) {
+				return;
+			}
+			ContextMenuStrip menu = new ContextMenuStrip();
+			foreach(DesignerVerb verb in designer.Verbs) {
+				DesignerVerb chosen = verb;
+				menu.Items.Add(verb.Text, null, delegate { chosen.Invoke(); });
+			}
+			menu.Show(rapidLayoutPanel1, e.Location);
 		}
 
 		void InitializeComponent()

@@ -458,6 +458,7 @@ namespace Drasalix.FelixNet {
 
 		public void setEditor(DesignEditor editor) {
 			this.editor = editor;
+			layout = Drasalix.RapidLayout.DesignHelper.HelixDesignHelper.GetHelixLayout(editor.Panel);
 		}
 		
 		private void setLabel(Label label, int connectionType) {

@@ -416,15 +416,15 @@ namespace Drasalix.FelixNet
 					radioSpringAndMinimumLength.Checked = true;
 					lengthTextBox.ReadOnly = true;
 					// For the minimum and preferred types, the length is taken from
-					// PreferredHeight and the box is read-only. Only fixed lengths are typed by
-					// the user.
-					connection.setLength (PreferredHeight);
+					// PreferredLength, the edited size's own, and the box is read-only. Only fixed
+					// lengths are typed by the user.
+					connection.setLength (PreferredLength);
 				}
 				else if (connection.isPreferredLength())
 				{
 					radioSpringAndPreferredLength.Checked = true;
 					lengthTextBox.ReadOnly = true;
-					connection.setLength (PreferredHeight);
+					connection.setLength (PreferredLength);
 				}
 				else if (connection.getLength() == 0)
 				{
@@ -448,7 +448,7 @@ namespace Drasalix.FelixNet
 				{
 					radioPreferredLength.Checked = true;
 					lengthTextBox.ReadOnly = true;
-					connection.setLength (PreferredHeight);
+					connection.setLength (PreferredLength);
 				}
 				else 
 				{
@@ -461,7 +461,7 @@ namespace Drasalix.FelixNet
 			}
 
 			// The boxes are filled after the branches above, so they show any length just copied
-			// from PreferredHeight.
+			// from PreferredLength.
 			lengthTextBox.Text = "" + connection.getLength();
 			flexibilityTextBox.Text = "" + connection.getFlexibility();
 
@@ -642,10 +642,10 @@ namespace Drasalix.FelixNet
 			connection.setStretchy (true);
 			connection.setLengthType (2);
 			// A zero length here would be read back as plain Spring. Fall back to the preferred
-			// size, then to 1 if that is also 0. For example, length 0 with PreferredWidth 0 ends
+			// size, then to 1 if that is also 0. For example, length 0 with PreferredLength 0 ends
 			// up as 1.
 			if (connection.getLength() == 0)
-			  connection.setLength (PreferredWidth);
+			  connection.setLength (PreferredLength);
 			if (connection.getLength() == 0)
 			  connection.setLength (1);
 

@@ -93,8 +93,10 @@ namespace Drasalix.License
         private void licenseGridView_RowsRemoved(object sender, 
             DataGridViewRowsRemovedEventArgs e)
         {
-            // Rows removed by Bind's clear are not user deletions and must not touch the store.
-            if (clearingRows)
+            // Rows removed by Bind's clear, or by the grid clearing itself while its licence rows
+            // stay bound (as it does when its window is made or disposed), are not user deletions
+            // and must not touch the store.
+            if (clearingRows || drasalixLicenseRowBindingSource.Count == store.NumberOfLicenses())
                 return;
 
             // Relies on grid order matching store order, which Bind guarantees.

@@ -28,8 +28,8 @@ namespace Drasalix.RapidLayout
 			right = new ExternalConnection(panel, connectedObject.getExternalConnection(1));
 			top = new ExternalConnection(panel, connectedObject.getExternalConnection(2));
 			bottom = new ExternalConnection(panel, connectedObject.getExternalConnection(3));
-			width = new InternalConnection(connectedObject.getInternalConnection(AnchorDirection.HORIZONTAL));
-			height = new InternalConnection(connectedObject.getInternalConnection(AnchorDirection.VERTICAL));
+			width = new InternalConnection(panel, connectedObject.getInternalConnection(AnchorDirection.HORIZONTAL));
+			height = new InternalConnection(panel, connectedObject.getInternalConnection(AnchorDirection.VERTICAL));
 			bound = true;
 		}
 

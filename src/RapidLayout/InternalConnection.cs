@@ -13,6 +13,7 @@ namespace Drasalix.RapidLayout
 		Constraint constraint;
 		int length;
 		int flexibility;
+		RapidLayoutPanel panel;
 		HelixInternal bound;
 
 		public InternalConnection()
@@ -31,8 +32,9 @@ namespace Drasalix.RapidLayout
 			this.length = length;
 		}
 
-		internal InternalConnection(HelixInternal bound)
+		internal InternalConnection(RapidLayoutPanel panel, HelixInternal bound)
 		{
+			this.panel = panel;
 			this.bound = bound;
 		}
 
@@ -43,6 +45,13 @@ namespace Drasalix.RapidLayout
 		{
 			get {
 				return bound;
+			}
+		}
+
+		internal RapidLayoutPanel Panel
+		{
+			get {
+				return panel;
 			}
 		}
 

@@ -13,6 +13,7 @@ namespace Drasalix.RapidLayout
 	/// connections live in the panel's helix; the Connections a panel gives out are bound to it.
 	/// </summary>
 	[ProvideProperty("Connections", typeof(Control))]
+	[Designer(typeof(Drasalix.RapidLayout.Design.RapidLayoutPanelDesigner))]
 	public class RapidLayoutPanel : Panel, IExtenderProvider
 	{
 		HelixNetLayout layout = new HelixNetLayout();

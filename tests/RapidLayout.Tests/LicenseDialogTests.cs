@@ -56,12 +56,10 @@ namespace RapidLayout.Tests {
 		[Fact]
 		public void LicenseEditorListsNoLicenceAndTheStoreRefusesTextAndTheDemoKey() {
 			LicenseStore store = new LicenseStore("Unknown", 2005.2);
-			// Not disposed: disposing the grid under Mono removes its rows, which the editor takes
-			// for the user deleting licences. The program shows the editor with ShowDialog and
-			// never disposes it.
-			LicenseEditor editor = new LicenseEditor(store);
-			DataGridView grid = (DataGridView)named(panelOf(editor), "licenseGridView");
-			Assert.Equal(0, grid.Rows.Count);
+			using (LicenseEditor editor = new LicenseEditor(store)) {
+				DataGridView grid = (DataGridView)named(panelOf(editor), "licenseGridView");
+				Assert.Equal(0, grid.Rows.Count);
+			}
 			Exception pasted = Assert.Throws<Exception>(() => store.AddLicense("not a licence"));
 			Assert.Equal("Invalid license file", pasted.Message);
 			Exception demo = Assert.Throws<Exception>(() => store.AddLicense(
