@@ -34,9 +34,11 @@ namespace Drasalix.RapidLayout
 		AlignerControlCollection controls;
 		RapidLayoutPanel panel;
 		JustifyGroup group;
+		int alignment;
 
-		protected Aligner()
+		internal Aligner(int alignment)
 		{
+			this.alignment = alignment;
 			controls = new AlignerControlCollection(this);
 		}
 
@@ -53,9 +55,42 @@ namespace Drasalix.RapidLayout
 			get;
 		}
 
-		internal abstract int GroupType
+		/// <summary>
+		/// The justify types of the alignments, in the order of the alignment enum: the start,
+		/// the end, the middle, the whole cell.
+		/// </summary>
+		internal abstract int[] Types
 		{
 			get;
+		}
+
+		internal int GroupType
+		{
+			get { return Types[alignment]; }
+		}
+
+		/// <summary>
+		/// The alignment, read from the justify group while the aligner is in a panel; a type of
+		/// the other direction reads as its start or end.
+		/// </summary>
+		internal int AlignmentIndex
+		{
+			get {
+				if(group == null) {
+					return alignment;
+				}
+				int index = System.Array.IndexOf(Types, group.getType());
+				if(index >= 0) {
+					return index;
+				}
+				return group.getType() == JustifyGroup.RIGHT_JUSTIFIED || group.getType() == JustifyGroup.WIDEST_RIGHT_JUSTIFIED ? 1 : 0;
+			}
+			set {
+				alignment = value;
+				if(group != null) {
+					group.setType(GroupType);
+				}
+			}
 		}
 
 		internal JustifyGroup Group
@@ -108,7 +143,7 @@ namespace Drasalix.RapidLayout
 	[TypeConverter(typeof(AlignerConverter))]
 	public class HorizontalAligner : Aligner
 	{
-		HorizontalAlignment alignment;
+		static readonly int[] types = { JustifyGroup.WIDEST_LEFT_JUSTIFIED, JustifyGroup.WIDEST_RIGHT_JUSTIFIED, JustifyGroup.CENTER_JUSTIFIED, JustifyGroup.JUSTIFIED };
 
 		public HorizontalAligner()
 			: this(HorizontalAlignment.DEFAULT)
@@ -116,34 +151,14 @@ namespace Drasalix.RapidLayout
 		}
 
 		public HorizontalAligner(HorizontalAlignment alignment)
+			: base((int) alignment)
 		{
-			this.alignment = alignment;
 		}
 
 		public HorizontalAlignment Alignment
 		{
-			get {
-				if(Group == null) {
-					return alignment;
-				}
-				switch(Group.getType()) {
-				case JustifyGroup.RIGHT_JUSTIFIED:
-				case JustifyGroup.WIDEST_RIGHT_JUSTIFIED:
-					return HorizontalAlignment.Right;
-				case JustifyGroup.CENTER_JUSTIFIED:
-					return HorizontalAlignment.Center;
-				case JustifyGroup.JUSTIFIED:
-					return HorizontalAlignment.Size;
-				default:
-					return HorizontalAlignment.DEFAULT;
-				}
-			}
-			set {
-				alignment = value;
-				if(Group != null) {
-					Group.setType(GroupType);
-				}
-			}
+			get { return (HorizontalAlignment) AlignmentIndex; }
+			set { AlignmentIndex = (int) value; }
 		}
 
 		internal override int Direction
@@ -151,27 +166,16 @@ namespace Drasalix.RapidLayout
 			get { return AnchorDirection.HORIZONTAL; }
 		}
 
-		internal override int GroupType
+		internal override int[] Types
 		{
-			get {
-				switch(alignment) {
-				case HorizontalAlignment.Right:
-					return JustifyGroup.WIDEST_RIGHT_JUSTIFIED;
-				case HorizontalAlignment.Center:
-					return JustifyGroup.CENTER_JUSTIFIED;
-				case HorizontalAlignment.Size:
-					return JustifyGroup.JUSTIFIED;
-				default:
-					return JustifyGroup.WIDEST_LEFT_JUSTIFIED;
-				}
-			}
+			get { return types; }
 		}
 	}
 
 	[TypeConverter(typeof(AlignerConverter))]
 	public class VerticalAligner : Aligner
 	{
-		VerticalAlignment alignment;
+		static readonly int[] types = { JustifyGroup.LEFT_JUSTIFIED, JustifyGroup.RIGHT_JUSTIFIED, JustifyGroup.CENTER_JUSTIFIED, JustifyGroup.JUSTIFIED };
 
 		public VerticalAligner()
 			: this(VerticalAlignment.DEFAULT)
@@ -179,34 +183,14 @@ namespace Drasalix.RapidLayout
 		}
 
 		public VerticalAligner(VerticalAlignment alignment)
+			: base((int) alignment)
 		{
-			this.alignment = alignment;
 		}
 
 		public VerticalAlignment Alignment
 		{
-			get {
-				if(Group == null) {
-					return alignment;
-				}
-				switch(Group.getType()) {
-				case JustifyGroup.RIGHT_JUSTIFIED:
-				case JustifyGroup.WIDEST_RIGHT_JUSTIFIED:
-					return VerticalAlignment.Bottom;
-				case JustifyGroup.CENTER_JUSTIFIED:
-					return VerticalAlignment.Center;
-				case JustifyGroup.JUSTIFIED:
-					return VerticalAlignment.Size;
-				default:
-					return VerticalAlignment.DEFAULT;
-				}
-			}
-			set {
-				alignment = value;
-				if(Group != null) {
-					Group.setType(GroupType);
-				}
-			}
+			get { return (VerticalAlignment) AlignmentIndex; }
+			set { AlignmentIndex = (int) value; }
 		}
 
 		internal override int Direction
@@ -214,20 +198,9 @@ namespace Drasalix.RapidLayout
 			get { return AnchorDirection.VERTICAL; }
 		}
 
-		internal override int GroupType
+		internal override int[] Types
 		{
-			get {
-				switch(alignment) {
-				case VerticalAlignment.Bottom:
-					return JustifyGroup.RIGHT_JUSTIFIED;
-				case VerticalAlignment.Center:
-					return JustifyGroup.CENTER_JUSTIFIED;
-				case VerticalAlignment.Size:
-					return JustifyGroup.JUSTIFIED;
-				default:
-					return JustifyGroup.LEFT_JUSTIFIED;
-				}
-			}
+			get { return types; }
 		}
 	}
 

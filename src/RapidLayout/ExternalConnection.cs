@@ -10,16 +10,11 @@ namespace Drasalix.RapidLayout
 	/// reading and writing it reads and writes the layout.
 	/// </summary>
 	[TypeConverter(typeof(ExternalConnectionConverter))]
-	public class ExternalConnection
+	public class ExternalConnection : ConnectionBase
 	{
 		Component component;
-		Constraint constraint;
 		Side side;
-		int length;
-		int flexibility;
 		DragLock dragLock;
-		RapidLayoutPanel panel;
-		HelixExternal bound;
 
 		public ExternalConnection(Constraint constraint, Side side)
 			: this(null, constraint, side, 0, DragLock.None)
@@ -34,7 +29,7 @@ namespace Drasalix.RapidLayout
 		public ExternalConnection(Constraint constraint, Side side, int length, int flexibility)
 			: this(null, constraint, side, length, DragLock.None)
 		{
-			this.flexibility = flexibility;
+			Flexibility = flexibility;
 		}
 
 		public ExternalConnection(Component component, Constraint constraint, Side side)
@@ -48,18 +43,21 @@ namespace Drasalix.RapidLayout
 		}
 
 		public ExternalConnection(Component component, Constraint constraint, Side side, int length, DragLock dragLock)
+			: base(constraint, length)
 		{
 			this.component = component;
-			this.constraint = constraint;
 			this.side = side;
-			this.length = length;
 			this.dragLock = dragLock;
 		}
 
 		internal ExternalConnection(RapidLayoutPanel panel, HelixExternal bound)
+			: base(panel, bound)
 		{
-			this.panel = panel;
-			this.bound = bound;
+		}
+
+		HelixExternal Bound
+		{
+			get { return (HelixExternal) BoundConnection; }
 		}
 
 		/// <summary>
@@ -68,15 +66,15 @@ namespace Drasalix.RapidLayout
 		public Component Component
 		{
 			get {
-				return bound == null ? component : panel.GetComponent(bound.getConnectToObject());
+				return Bound == null ? component : Panel.GetComponent(Bound.getConnectToObject());
 			}
 			set {
-				if(bound == null) {
+				if(Bound == null) {
 					component = value;
 				} else if(value == null) {
-					bound.connectToBorder(bound.getConnectionSide());
+					Bound.connectToBorder(Bound.getConnectionSide());
 				} else {
-					bound.connectTo(panel.GetConnectedObject(value), bound.getConnectionSide());
+					Bound.connectTo(Panel.GetConnectedObject(value), Bound.getConnectionSide());
 				}
 			}
 		}
@@ -87,57 +85,15 @@ namespace Drasalix.RapidLayout
 		public Side Side
 		{
 			get {
-				return bound == null ? side : (Side) bound.getConnectionSide();
+				return Bound == null ? side : (Side) Bound.getConnectionSide();
 			}
 			set {
-				if(bound == null) {
+				if(Bound == null) {
 					side = value;
-				} else if(bound.getConnectToObject() == null) {
-					bound.connectToBorder((int) value);
+				} else if(Bound.getConnectToObject() == null) {
+					Bound.connectToBorder((int) value);
 				} else {
-					bound.connectTo(bound.getConnectToObject(), (int) value);
-				}
-			}
-		}
-
-		public Constraint Constraint
-		{
-			get {
-				return bound == null ? constraint : ConstraintKinds.Read(bound);
-			}
-			set {
-				if(bound == null) {
-					constraint = value;
-				} else {
-					ConstraintKinds.Write(bound, value);
-				}
-			}
-		}
-
-		public int Length
-		{
-			get {
-				return bound == null ? length : bound.getLength();
-			}
-			set {
-				if(bound == null) {
-					length = value;
-				} else {
-					bound.setLength(value);
-				}
-			}
-		}
-
-		public int Flexibility
-		{
-			get {
-				return bound == null ? flexibility : bound.getFlexibility();
-			}
-			set {
-				if(bound == null) {
-					flexibility = value;
-				} else {
-					bound.setFlexibility(value);
+					Bound.connectTo(Bound.getConnectToObject(), (int) value);
 				}
 			}
 		}
@@ -145,16 +101,16 @@ namespace Drasalix.RapidLayout
 		public DragLock DragLock
 		{
 			get {
-				if(bound == null) {
+				if(Bound == null) {
 					return dragLock;
 				}
-				return bound.isLocked() ? DragLock.ConnectionKeepsFixedSideOnDrag : DragLock.None;
+				return Bound.isLocked() ? DragLock.ConnectionKeepsFixedSideOnDrag : DragLock.None;
 			}
 			set {
-				if(bound == null) {
+				if(Bound == null) {
 					dragLock = value;
 				} else {
-					bound.setLocked(value == DragLock.ConnectionKeepsFixedSideOnDrag);
+					Bound.setLocked(value == DragLock.ConnectionKeepsFixedSideOnDrag);
 				}
 			}
 		}
@@ -168,11 +124,11 @@ namespace Drasalix.RapidLayout
 		public bool IsReversible
 		{
 			get {
-				if(bound == null || bound.getConnectToObject() == null || bound.getConnectToObject().isBar()) {
+				if(Bound == null || Bound.getConnectToObject() == null || Bound.getConnectToObject().isBar()) {
 					return false;
 				}
-				HelixExternal back = bound.getConnectToObject().getExternalConnection(bound.getConnectionSide());
-				return back.getConnectToObject() == bound.getOwner() && back.getConnectionSide() == bound.getType();
+				HelixExternal back = Bound.getConnectToObject().getExternalConnection(Bound.getConnectionSide());
+				return back.getConnectToObject() == Bound.getOwner() && back.getConnectionSide() == Bound.getType();
 			}
 		}
 

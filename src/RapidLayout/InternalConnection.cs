@@ -8,14 +8,8 @@ namespace Drasalix.RapidLayout
 	/// when read from a panel.
 	/// </summary>
 	[TypeConverter(typeof(InternalConnectionConverter))]
-	public class InternalConnection
+	public class InternalConnection : ConnectionBase
 	{
-		Constraint constraint;
-		int length;
-		int flexibility;
-		RapidLayoutPanel panel;
-		HelixInternal bound;
-
 		public InternalConnection()
 			: this(Constraint.Preferred, 0)
 		{
@@ -27,15 +21,13 @@ namespace Drasalix.RapidLayout
 		}
 
 		public InternalConnection(Constraint constraint, int length)
+			: base(constraint, length)
 		{
-			this.constraint = constraint;
-			this.length = length;
 		}
 
 		internal InternalConnection(RapidLayoutPanel panel, HelixInternal bound)
+			: base(panel, bound)
 		{
-			this.panel = panel;
-			this.bound = bound;
 		}
 
 		/// <summary>
@@ -43,58 +35,7 @@ namespace Drasalix.RapidLayout
 		/// </summary>
 		internal HelixInternal Bound
 		{
-			get {
-				return bound;
-			}
-		}
-
-		internal RapidLayoutPanel Panel
-		{
-			get {
-				return panel;
-			}
-		}
-
-		public Constraint Constraint
-		{
-			get {
-				return bound == null ? constraint : ConstraintKinds.Read(bound);
-			}
-			set {
-				if(bound == null) {
-					constraint = value;
-				} else {
-					ConstraintKinds.Write(bound, value);
-				}
-			}
-		}
-
-		public int Length
-		{
-			get {
-				return bound == null ? length : bound.getLength();
-			}
-			set {
-				if(bound == null) {
-					length = value;
-				} else {
-					bound.setLength(value);
-				}
-			}
-		}
-
-		public int Flexibility
-		{
-			get {
-				return bound == null ? flexibility : bound.getFlexibility();
-			}
-			set {
-				if(bound == null) {
-					flexibility = value;
-				} else {
-					bound.setFlexibility(value);
-				}
-			}
+			get { return (HelixInternal) BoundConnection; }
 		}
 
 		public void CopyFrom(InternalConnection connection)
