@@ -46,10 +46,6 @@ namespace drasalix.chess {
 			suspended = true;
 		}
 
-		public bool isSuspended() {
-			return suspended;
-		}
-
 		/// <summary>
 		/// Delivers what was queued and has the listeners repaint at once.
 		/// </summary>

@@ -22,10 +22,6 @@ namespace drasalix.chess {
 			return pieces.Contains(piece);
 		}
 
-		public int size() {
-			return pieces.Count;
-		}
-
 		/// <summary>
 		/// The pieces as they are now, bottom first.
 		/// </summary>

@@ -23,18 +23,6 @@ namespace drasalix.chess {
 			return true;
 		}
 
-		public bool contains(Piece piece) {
-			return pieces.Contains(piece);
-		}
-
-		public int size() {
-			return pieces.Count;
-		}
-
-		public bool isEmpty() {
-			return pieces.Count == 0;
-		}
-
 		/// <summary>
 		/// Iterates over the pieces as they are now, so the set may change meanwhile.
 		/// </summary>

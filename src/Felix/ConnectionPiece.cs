@@ -30,10 +30,6 @@ namespace drasalix.felix {
 			this.editor = editor;
 		}
 
-		public int getSide() {
-			return side;
-		}
-
 		public ExternalConnection getConnection() {
 			return connectedObject.getExternalConnection(side);
 		}
@@ -154,8 +150,7 @@ namespace drasalix.felix {
 			}
 			ExternalConnection back = target.getExternalConnection(connection.getConnectionSide());
 			if (back.getConnectToObject() == connectedObject && back.getConnectionSide() == side) {
-				Connection kind = connection;
-				back.copyFrom(kind);
+				back.copyFrom(connection);
 				back.setBaseline(connection.isBaseline());
 			}
 		}

@@ -25,7 +25,7 @@ namespace drasalix.helix {
 		public ConnectedObject getConnectedObject(HComponent component) {
 			ConnectedObject connectedObject = find(component);
 			if (connectedObject == null) {
-				connectedObject = new ConnectedObject(this, new HelixComponent(component));
+				connectedObject = new ConnectedObject(new HelixComponent(component));
 				objects.Add(connectedObject);
 			}
 			return connectedObject;
@@ -34,7 +34,7 @@ namespace drasalix.helix {
 		public ConnectedObject getConnectedObject(HelixBar bar) {
 			ConnectedObject connectedObject = find(bar);
 			if (connectedObject == null) {
-				connectedObject = new ConnectedObject(this, bar);
+				connectedObject = new ConnectedObject(bar);
 				objects.Add(connectedObject);
 			}
 			return connectedObject;
@@ -51,10 +51,6 @@ namespace drasalix.helix {
 				}
 			}
 			return null;
-		}
-
-		public ICollection getConnectedObjects() {
-			return new ArrayList(objects);
 		}
 
 		/// <summary>
@@ -315,7 +311,7 @@ namespace drasalix.helix {
 			internal ArrayList getErrors() {
 				ArrayList errors = new ArrayList();
 				foreach (AxisSolver.Rule rule in solver.getEquations()) {
-					if (rule.tag != null && rule.weight >= AxisSolver.STRONG && Math.Abs(rule.expression.value(solution) - rule.target) > 0.5) {
+					if (rule.tag != null && Math.Abs(rule.expression.value(solution) - rule.target) > 0.5) {
 						addError(errors, (Connection)rule.tag);
 					}
 				}

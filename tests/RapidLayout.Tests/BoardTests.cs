@@ -124,7 +124,7 @@ namespace RapidLayout.Tests {
 			box.deselect();
 			box.hide();
 			Assert.Single(recorder.calls);
-			Assert.False(board.getSelection().contains(box));
+			Assert.False(board.getSelection().iterator().hasNext());
 			board.informListeners();
 			Assert.Equal(new object[] { "select", "deselect", "hide", "catchup" }, recorder.calls.ToArray());
 			board.suspendInformingListeners();
@@ -150,7 +150,7 @@ namespace RapidLayout.Tests {
 			box.select();
 			view.mouseClicked(at(150, 80, 1));
 			Assert.False(box.isSelected());
-			Assert.True(board.getSelection().isEmpty());
+			Assert.False(board.getSelection().iterator().hasNext());
 		}
 
 		[Fact]

@@ -8,10 +8,6 @@ namespace drasalix.chess.graphics {
 			this.color = color;
 		}
 
-		public CColor(int red, int green, int blue, int alpha) {
-			color = Color.FromArgb(alpha, red, green, blue);
-		}
-
 		public Color get() {
 			return color;
 		}

@@ -19,10 +19,6 @@ namespace drasalix.chess.graphics {
 			this.graphics = graphics;
 		}
 
-		public Graphics get() {
-			return graphics;
-		}
-
 		public CGraphicsState save() {
 			return new CGraphicsState(graphics.Save(), color, lineStyle);
 		}

@@ -21,14 +21,6 @@ namespace drasalix.chess.mouse {
 			this.popupTrigger = popupTrigger;
 		}
 
-		public int getID() {
-			return id;
-		}
-
-		public int getModifiers() {
-			return modifiers;
-		}
-
 		public int getX() {
 			return x;
 		}
@@ -43,10 +35,6 @@ namespace drasalix.chess.mouse {
 
 		public int getClickCount() {
 			return clickCount;
-		}
-
-		public bool isPopupTrigger() {
-			return popupTrigger;
 		}
 
 		/// <summary>

@@ -12,24 +12,18 @@ namespace drasalix.helix.core {
 		public const int BORDER_GAP = 5;
 		public const int BAR_GAP = 3;
 
-		Helix helix;
 		HelixObject helixObject;
 		ExternalConnection[] externals = new ExternalConnection[4];
 		InternalConnection[] internals = new InternalConnection[2];
 		bool collapsed;
 
-		public ConnectedObject(Helix helix, HelixObject helixObject) {
-			this.helix = helix;
+		public ConnectedObject(HelixObject helixObject) {
 			this.helixObject = helixObject;
 			for (int side = 0; side < 4; side++) {
 				externals[side] = new ExternalConnection(this, side);
 			}
 			internals[0] = new InternalConnection(this, AnchorDirection.HORIZONTAL);
 			internals[1] = new InternalConnection(this, AnchorDirection.VERTICAL);
-		}
-
-		public Helix getHelix() {
-			return helix;
 		}
 
 		public HelixObject getObject() {

@@ -46,10 +46,6 @@ namespace drasalix.helix.core {
 			this.length = length;
 		}
 
-		public int getLengthType() {
-			return lengthType;
-		}
-
 		public void setLengthType(int lengthType) {
 			if (lengthType < PREFERRED_LENGTH || lengthType > FIXED_LENGTH) {
 				throw new drasalix.helix.HelixRuntimeException("Unknown length type " + lengthType);

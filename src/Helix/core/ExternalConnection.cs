@@ -45,12 +45,5 @@ namespace drasalix.helix.core {
 		public override int getMinimumLength() {
 			return getLength();
 		}
-
-		public void copyFrom(ExternalConnection connection) {
-			base.copyFrom(connection);
-			target = connection.target;
-			connectionSide = connection.connectionSide;
-			baseline = connection.baseline;
-		}
 	}
 }

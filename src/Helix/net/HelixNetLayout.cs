@@ -56,13 +56,6 @@ namespace drasalix.helix.net {
 			return helix.find(new HComponent(control));
 		}
 
-		public void remove(Control control) {
-			ConnectedObject connectedObject = getConnectedObject(control);
-			if (connectedObject != null) {
-				helix.remove(connectedObject);
-			}
-		}
-
 		public bool isLayingOut() {
 			return layingOut;
 		}
