@@ -13,7 +13,6 @@ namespace drasalix.felix {
 	/// </summary>
 	public class BarPiece : Piece {
 		const int NEAR = 3;
-		const int DRAG_DISTANCE = 2;
 
 		ConnectedObject connectedObject;
 		EditorInterface editor;
@@ -122,7 +121,7 @@ namespace drasalix.felix {
 			if (guide != null && editor.isLocked(guide)) {
 				return;
 			}
-			if (pressPoint != null && System.Math.Abs(e.getX() - pressPoint.x) + System.Math.Abs(e.getY() - pressPoint.y) > DRAG_DISTANCE) {
+			if (e.isDragFrom(pressPoint)) {
 				dragPoint = e.getPoint();
 			}
 		}

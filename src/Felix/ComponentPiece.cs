@@ -119,7 +119,6 @@ namespace drasalix.felix {
 	/// </summary>
 	class Rim : Piece {
 		const int HANDLE = 7;
-		const int DRAG_DISTANCE = 2;
 
 		ComponentPiece owner;
 		EditorInterface editor;
@@ -193,7 +192,7 @@ namespace drasalix.felix {
 		}
 
 		public override void mouseDragged(MouseEvent e) {
-			if (pressPoint != null && System.Math.Abs(e.getX() - pressPoint.x) + System.Math.Abs(e.getY() - pressPoint.y) > DRAG_DISTANCE) {
+			if (e.isDragFrom(pressPoint)) {
 				dragPoint = e.getPoint();
 			}
 		}

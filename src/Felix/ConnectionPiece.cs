@@ -13,7 +13,6 @@ namespace drasalix.felix {
 	/// </summary>
 	public abstract class ConnectionPiece : Piece {
 		protected const int HANDLE = 7;
-		const int DRAG_DISTANCE = 2;
 
 		protected EditorInterface editor;
 		protected ConnectedObject connectedObject;
@@ -92,7 +91,7 @@ namespace drasalix.felix {
 		}
 
 		public override void mouseDragged(MouseEvent e) {
-			if (pressPoint != null && System.Math.Abs(e.getX() - pressPoint.x) + System.Math.Abs(e.getY() - pressPoint.y) > DRAG_DISTANCE) {
+			if (e.isDragFrom(pressPoint)) {
 				dragPoint = e.getPoint();
 			}
 		}

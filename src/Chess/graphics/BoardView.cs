@@ -11,7 +11,6 @@ namespace drasalix.chess.graphics {
 	/// to the component's listener and has the component repaint what changed.
 	/// </summary>
 	public class BoardView : BoardListener {
-		const int DRAG_DISTANCE = 2;
 
 		BoardComponent component;
 		Board board;
@@ -154,7 +153,7 @@ namespace drasalix.chess.graphics {
 			if (!selectMode) {
 				return;
 			}
-			if (pressPoint != null && System.Math.Abs(e.getX() - pressPoint.x) + System.Math.Abs(e.getY() - pressPoint.y) > DRAG_DISTANCE) {
+			if (e.isDragFrom(pressPoint)) {
 				dragged = true;
 			}
 			if (pressed != null && pressed.getLayer() != null) {

@@ -5,6 +5,8 @@ namespace drasalix.chess.mouse {
 	/// A mouse event at a point of the board or of a layer.
 	/// </summary>
 	public class MouseEvent {
+		const int DRAG_DISTANCE = 2;
+
 		int id;
 		int modifiers;
 		int x;
@@ -35,6 +37,13 @@ namespace drasalix.chess.mouse {
 
 		public int getClickCount() {
 			return clickCount;
+		}
+
+		/// <summary>
+		/// Whether the mouse has moved far enough from where it was pressed to be dragging.
+		/// </summary>
+		public bool isDragFrom(Point pressPoint) {
+			return pressPoint != null && System.Math.Abs(x - pressPoint.x) + System.Math.Abs(y - pressPoint.y) > DRAG_DISTANCE;
 		}
 
 		/// <summary>
