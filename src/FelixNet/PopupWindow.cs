@@ -69,6 +69,9 @@ namespace Drasalix.FelixNet {
         public PopupWindow() : base()
         {
             InitializeComponent();
+            // Windows takes the frame from CreateParams below; Mono frames the window by its
+            // FormBorderStyle, and would add a caption that takes room from the client area.
+            FormBorderStyle = FormBorderStyle.None;
             // Losing activation hides the popup rather than closing it, so the same instance can
             // be shown again.
             Deactivate += new EventHandler(PopupWindow_Deactivate);

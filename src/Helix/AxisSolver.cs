@@ -51,14 +51,18 @@ namespace drasalix.helix {
 	/// <summary>
 	/// A weighted least-squares solve over one axis with hard lower bounds, by an active set:
 	/// the active bounds are held as equations of the strong weight. The weights rank the rules:
-	/// HOLD and STRONG for lengths that must hold, 1/flexibility for springs, WEAK times those for
-	/// the rules that give way to all others, and a faint pull of every variable to its anchor so
-	/// that a variable nothing places stays where it was.
+	/// HOLD and STRONG for lengths that must hold, WEAK times those for a bar's fixed lengths,
+	/// 1/flexibility for springs, GIVING times STRONG for a collapsed component's trailing gaps,
+	/// FAINT times STRONG for a bar's other lengths, WEAK times 1/flexibility for a bar's springs,
+	/// and a faint pull of every variable to its anchor so that a variable nothing places stays
+	/// where it was.
 	/// </summary>
 	class AxisSolver {
-		internal const double HOLD = 1e7;
-		internal const double STRONG = 1e6;
-		internal const double WEAK = 1e-8;
+		internal const double HOLD = 1e11;
+		internal const double STRONG = 1e10;
+		internal const double WEAK = 1e-6;
+		internal const double GIVING = 1e-12;
+		internal const double FAINT = 1e-15;
 		const double ANCHOR = 1e-10;
 
 		internal class Rule {

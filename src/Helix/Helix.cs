@@ -242,7 +242,9 @@ namespace drasalix.helix {
 					releasedGaps.Add(gap);
 					return;
 				}
-				double scale = owner.isBar() || (owner.isCollapsed() && side % 2 == 1) ? AxisSolver.WEAK : 1;
+				// A bar's own fixed lengths hold against springs; its preferred lengths give way to them.
+				double scale = owner.isBar() ? (connection.isStretchy() || connection.isFixedLength() ? AxisSolver.WEAK : AxisSolver.FAINT)
+					: owner.isCollapsed() && side % 2 == 1 ? AxisSolver.GIVING : 1;
 				if (to != null && to.isCollapsed() && connection.getConnectionSide() % 2 == 1) {
 					solver.equal(gap, 0, AxisSolver.STRONG * scale, connection);
 				} else if (connection.isBaseline() && !horizontal && to != null && !to.isBar() && !owner.isBar()) {
@@ -281,7 +283,10 @@ namespace drasalix.helix {
 					return;
 				}
 				solver.equal(length, rest, scale / Math.Max(1, connection.getFlexibility()), null);
-				solver.atLeast(length, preferred || connection.isMinimumLength() ? rest : 0, connection);
+				AxisSolver.Rule bound = solver.atLeast(length, preferred || connection.isMinimumLength() ? rest : 0, connection);
+				if (preferred) {
+					bound.weight = AxisSolver.STRONG / 100;
+				}
 			}
 
 			static bool isReleased(Connection connection) {

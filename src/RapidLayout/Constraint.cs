@@ -16,11 +16,11 @@ namespace Drasalix.RapidLayout
 		/// <summary>Stretchy: a gap rests at its length, a size at its preferred size.</summary>
 		Spring = 2, Flexible = 2, Parent = 2, Out = 2, MaxOffset = 2, Offset = 2, CENTER = 2,
 		/// <summary>Stretchy, resting at the preferred gap or size.</summary>
-		Stretch = 3, Percentage = 3,
+		Stretch = 3, Percentage = 3, Bottom = 3,
 		/// <summary>Stretchy, never below the minimum.</summary>
 		Minimum = 4, Groupsize = 4,
 		/// <summary>Text baselines level with the target's (on a size, as preferred).</summary>
-		Baseline = 5, TEXT_BASELINE = 5, Bottom = 5
+		Baseline = 5, TEXT_BASELINE = 5
 	}
 
 	public enum Side

@@ -224,6 +224,32 @@ namespace RapidLayout.Tests {
 			Assert.Throws<HelixRuntimeException>(() => popup.NewCurrent(unknown));
 		}
 
+		static void assertInside(Rectangle area, Control parent) {
+			foreach (Control control in parent.Controls) {
+				if (control.Visible) {
+					Rectangle bounds = control.Bounds;
+					bounds.Offset(area.Location);
+					Assert.True(area.Contains(bounds), control.Name + " " + bounds + " outside " + area);
+					assertInside(new Rectangle(bounds.Location, control.ClientSize), control);
+				}
+			}
+		}
+
+		[Fact]
+		public void ThePopupsHoldTheirControlsInsideTheirClientArea() {
+			InternalPopup popup = new InternalPopup();
+			popup.SetConnectionEditor(editor);
+			popup.NewCurrent(edit(6, true, Connection.FIXED_LENGTH, 20));
+			AlignerPopup aligner = new AlignerPopup();
+			aligner.NewCurrent(new Helix().newJustifyGroup(6, JustifyGroup.JUSTIFIED));
+			foreach (Form form in new Form[] { popup, aligner }) {
+				form.Show();
+				Application.DoEvents();
+				assertInside(form.ClientRectangle, form);
+				form.Dispose();
+			}
+		}
+
 		[Fact]
 		public void AboutBoxSaysThereIsNoValidLicence() {
 			AboutForm about = new AboutForm();
