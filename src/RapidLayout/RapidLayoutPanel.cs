@@ -188,24 +188,26 @@ namespace Drasalix.RapidLayout
 			}
 		}
 
+		/// <summary>
+		/// The control joins the layout before ControlAdded is raised, so handlers find it there.
+		/// </summary>
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
-			base.OnControlAdded(e);
 			layout.add(e.Control);
+			base.OnControlAdded(e);
 		}
 
 		/// <summary>
 		/// In design mode the children are left to the designer, which is told that a layout is
-		/// due.
+		/// due before the Layout event is raised.
 		/// </summary>
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
-			base.OnLayout(levent);
 			if(DesignMode) {
 				layoutNextInDesignMode = true;
-				return;
 			}
-			if(!dragEnd) {
+			base.OnLayout(levent);
+			if(!DesignMode && !dragEnd) {
 				layout.layoutContainer(this);
 			}
 		}

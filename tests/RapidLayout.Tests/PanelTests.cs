@@ -55,6 +55,14 @@ namespace RapidLayout.Tests {
 		}
 
 		[Fact]
+		public void AControlAddedHandlerFindsTheNewControlsConnections() {
+			Connections found = null;
+			panel.ControlAdded += delegate(object sender, ControlEventArgs e) { found = panel.GetConnections(e.Control); };
+			panel.Controls.Add(first);
+			Assert.NotNull(found);
+		}
+
+		[Fact]
 		public void BoundConnectionsAndHelixConnectionsAreOneState() {
 			panel.Controls.Add(first);
 			Connections connections = panel.GetConnections(first);
