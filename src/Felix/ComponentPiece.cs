@@ -189,6 +189,9 @@ namespace drasalix.felix {
 			handle = handleAt(e.getPoint());
 			pressPoint = e.getPoint();
 			dragPoint = null;
+			if (handle != 0) {
+				editor.selectSide(owner, handle);
+			}
 		}
 
 		public override void mouseDragged(MouseEvent e) {

@@ -181,7 +181,7 @@ namespace RapidLayout.Tests {
 			Assert.Equal(new object[] {
 				"selectSide 0", "sideClicked first 0", "selectSide 1", "sideClicked first 1",
 				"selectSide 2", "sideClicked first 2", "selectSide 3", "sideClicked first 3",
-				"sideClicked first 6", "sideClicked first 7",
+				"selectSide 6", "sideClicked first 6", "selectSide 7", "sideClicked first 7",
 				"selectSide bar 2", "sideClicked bar 2", "selectSide bar 3", "sideClicked bar 3",
 				"designerSelectBar", "justifyGroupClicked 24" }, editor.calls.ToArray());
 			Assert.True(bar.isSelected());
@@ -214,7 +214,7 @@ namespace RapidLayout.Tests {
 			JustifyGroup group = panel.GetConnectedObject(first).getInternalConnection(6).getJustifyGroup();
 			Assert.NotNull(group);
 			Assert.Same(group, panel.GetConnectedObject(second).getInternalConnection(6).getJustifyGroup());
-			Assert.Equal(new object[] { "start Justify Widths", "end" }, editor.calls.ToArray());
+			Assert.Equal(new object[] { "selectSide 6", "start Justify Widths", "end" }, editor.calls.ToArray());
 		}
 
 		[Fact]
