@@ -7,7 +7,7 @@ namespace Drasalix.RapidLayout
 	/// The six connections of a control: its four edges and its width and height. Read from a
 	/// panel, the parts are bound to the panel's helix and setting one copies into it.
 	/// </summary>
-	[TypeConverter(typeof(ExpandableObjectConverter))]
+	[TypeConverter(typeof(ConnectionsConverter))]
 	public class Connections
 	{
 		ExternalConnection left = new ExternalConnection(Constraint.Preferred, Side.Left);

@@ -103,4 +103,15 @@ namespace Drasalix.RapidLayout
 			return Call(typeof(AlignerControl), false);
 		}
 	}
+
+	/// <summary>
+	/// (), then the six parts; the designer hands the result to SetConnections.
+	/// </summary>
+	public class ConnectionsConverter : ConstructorConverter
+	{
+		internal override InstanceDescriptor Describe(object value)
+		{
+			return Call(typeof(Connections), false);
+		}
+	}
 }

@@ -111,7 +111,6 @@ namespace Drasalix.RapidLayout
 		/// place.
 		/// </summary>
 		[Category("Layout")]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public Connections GetConnections(Control control)
 		{
 			ConnectedObject connectedObject = layout.getConnectedObject(control);
