@@ -50,8 +50,9 @@ namespace drasalix.helix {
 
 	/// <summary>
 	/// A weighted least-squares solve over one axis with hard lower bounds, by an active set:
-	/// the active bounds are held as equations of the strong weight. The weights rank the rules:
-	/// HOLD and STRONG for lengths that must hold, WEAK times those for a bar's fixed lengths,
+	/// the active bounds are held as equations of their weight (STRONG unless set lower). The
+	/// weights rank the rules: HOLD and STRONG for lengths that must hold, FIRM for a spring's
+	/// rest while the preferred size is sought, WEAK times STRONG for a bar's fixed lengths,
 	/// 1/flexibility for springs, GIVING times STRONG for a collapsed component's trailing gaps,
 	/// FAINT times STRONG for a bar's other lengths, WEAK times 1/flexibility for a bar's springs,
 	/// and a faint pull of every variable to its anchor so that a variable nothing places stays
@@ -60,6 +61,7 @@ namespace drasalix.helix {
 	class AxisSolver {
 		internal const double HOLD = 1e11;
 		internal const double STRONG = 1e10;
+		internal const double FIRM = 1e8;
 		internal const double WEAK = 1e-6;
 		internal const double GIVING = 1e-12;
 		internal const double FAINT = 1e-15;

@@ -242,7 +242,8 @@ namespace drasalix.helix {
 					releasedGaps.Add(gap);
 					return;
 				}
-				// A bar's own fixed lengths hold against springs; its preferred lengths give way to them.
+				// A bar's own fixed lengths hold against springs; its preferred lengths give way to
+				// them, as a collapsed component's trailing gaps do.
 				double scale = owner.isBar() ? (connection.isStretchy() || connection.isFixedLength() ? AxisSolver.WEAK : AxisSolver.FAINT)
 					: owner.isCollapsed() && side % 2 == 1 ? AxisSolver.GIVING : 1;
 				if (to != null && to.isCollapsed() && connection.getConnectionSide() % 2 == 1) {
@@ -273,8 +274,8 @@ namespace drasalix.helix {
 
 			/// <summary>
 			/// A fixed connection holds its rest length; a stretchy one rests there with the weight
-			/// of 1/flexibility and never goes below 0 (its minimum for the minimum type, its rest
-			/// when the preferred size is sought).
+			/// of 1/flexibility and never goes below 0 (its minimum for the minimum type). When the
+			/// preferred size is sought it keeps to its rest as far as the fixed lengths allow.
 			/// </summary>
 			void addRule(Connection connection, Expression length, double scale) {
 				double rest = connection.getRestLength();
@@ -285,7 +286,7 @@ namespace drasalix.helix {
 				solver.equal(length, rest, scale / Math.Max(1, connection.getFlexibility()), null);
 				AxisSolver.Rule bound = solver.atLeast(length, preferred || connection.isMinimumLength() ? rest : 0, connection);
 				if (preferred) {
-					bound.weight = AxisSolver.STRONG / 100;
+					bound.weight = AxisSolver.FIRM;
 				}
 			}
 
