@@ -245,8 +245,8 @@ namespace drasalix.helix {
 				// A bar's own fixed lengths hold against springs; its preferred lengths give way to
 				// them, as a collapsed component's trailing gaps do.
 				double scale = owner.isBar() ? (connection.isStretchy() || connection.isFixedLength() ? AxisSolver.WEAK : AxisSolver.FAINT)
-					: owner.isCollapsed() && side % 2 == 1 ? AxisSolver.GIVING : 1;
-				if (to != null && to.isCollapsed() && connection.getConnectionSide() % 2 == 1) {
+					: collapsed(owner) && side % 2 == 1 ? AxisSolver.GIVING : 1;
+				if (to != null && collapsed(to) && connection.getConnectionSide() % 2 == 1) {
 					solver.equal(gap, 0, AxisSolver.STRONG * scale, connection);
 				} else if (connection.isBaseline() && !horizontal && to != null && !to.isBar() && !owner.isBar()) {
 					Expression baselines = edge(owner, 0).plus(owner.getComponent().getBaseline()).plus(edge(to, 0), -1).plus(-to.getComponent().getBaseline());
@@ -260,7 +260,7 @@ namespace drasalix.helix {
 				InternalConnection connection = owner.getInternalConnection(sizeType);
 				Expression length = edge(owner, 1).plus(edge(owner, 0), -1);
 				JustifyGroup group = connection.getJustifyGroup();
-				if (owner.isCollapsed()) {
+				if (collapsed(owner)) {
 					solver.equal(length, 0, AxisSolver.STRONG, null);
 				} else if (owner == held && isReleased(connection)) {
 					released.Add(connection);
@@ -270,6 +270,14 @@ namespace drasalix.helix {
 				} else {
 					addRule(connection, length, 1);
 				}
+			}
+
+			/// <summary>
+			/// A collapsed component gives up its height and its vertical gaps; across, it keeps
+			/// its place, hidden.
+			/// </summary>
+			bool collapsed(ConnectedObject connectedObject) {
+				return !horizontal && connectedObject.isCollapsed();
 			}
 
 			/// <summary>

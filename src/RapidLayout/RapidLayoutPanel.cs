@@ -127,7 +127,7 @@ namespace Drasalix.RapidLayout
 		}
 
 		/// <summary>
-		/// A collapsed control takes no room and is hidden.
+		/// A collapsed control takes no height and leaves no vertical gap; it is hidden.
 		/// </summary>
 		public void SetCollapsed(Control control, bool collapsed)
 		{

@@ -246,8 +246,14 @@ namespace RapidLayout.Tests {
 				form.Show();
 				Application.DoEvents();
 				assertInside(form.ClientRectangle, form);
-				form.Dispose();
 			}
+			int width = part(popup, "flexibilityTextBox").Width;
+			popup.NewCurrent(edit(6, false, Connection.FIXED_LENGTH, 20));
+			Application.DoEvents();
+			assertInside(popup.ClientRectangle, popup);
+			Assert.Equal(width, part(popup, "lengthTextBox").Width);
+			popup.Dispose();
+			aligner.Dispose();
 		}
 
 		[Fact]

@@ -138,6 +138,7 @@ namespace RapidLayout.Tests {
 			layout.getConnectedObject(middle).setCollapsed(true);
 			layOut(200, 200);
 			Assert.Equal(0, middle.Height);
+			Assert.Equal(60, middle.Width);
 			Assert.Equal(31, last.Top);
 			Assert.Empty(layout.getHelix().getVerticalErrors());
 		}

@@ -59,7 +59,7 @@ namespace drasalix.helix.core {
 		}
 
 		/// <summary>
-		/// A collapsed component takes no room and is hidden.
+		/// A collapsed component takes no height and leaves no vertical gap; it is hidden.
 		/// </summary>
 		public void setCollapsed(bool collapsed) {
 			this.collapsed = collapsed;
