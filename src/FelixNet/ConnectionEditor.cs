@@ -201,7 +201,7 @@ namespace Drasalix.FelixNet {
 			this.flexibility.Name = "flexibility";
 			this.flexibility.TabIndex = 16;
 			this.flexibility.Text = "??";
-			this.flexibility.TextChanged += new System.EventHandler(this.flexibility_Leave);
+			this.flexibility.Leave += new System.EventHandler(this.flexibility_Leave);
 			// 
 			// bottom
 			// 

@@ -55,8 +55,8 @@ namespace Drasalix.FelixNet
 
 		public void selectSide(ConnectedObject connectedObject, int side)
 		{
-			this.setEditingObject(connectedObject);
 			editSide = side;
+			this.setEditingObject(connectedObject);
 		}
 
 		public void sideClicked(ConnectedObject connectedObject, int side, Point point)
@@ -64,8 +64,8 @@ namespace Drasalix.FelixNet
 			bool isConstrainedToParent = false;
 			Point outer = editor.GetOuterScreen();
 			point.Offset(offset.X,offset.Y);
-			this.setEditingObject(connectedObject);
 			editSide = side;
+			this.setEditingObject(connectedObject);
 			// Sides 6 and 7 are the internal width and height connections and use the internal
 			// popup. Every other side uses the external popup.
 			if (side == 6 || side == 7)

@@ -323,8 +323,8 @@ namespace Drasalix.FelixNet {
 		}
 
 		/// <summary>
-		/// Removes every piece from its layer and starts a fresh empty helix and builder; justify
-		/// pieces are dropped from the list but not from alignmentLayer here.
+		/// Removes every piece from its layer, justify pieces included, and starts a fresh empty
+		/// helix and builder.
 		/// </summary>
 		private void clearLayout() {
 			foreach (ComponentPiece compPiece in componentPieces) {
@@ -344,6 +344,9 @@ namespace Drasalix.FelixNet {
 				connectionLayer.removePiece(barPiece);
 			}
 			barPieces.Clear();
+			foreach (JustifyPiece justifyPiece in justifyPieces) {
+				alignmentLayer.removePiece(justifyPiece);
+			}
 			helix = new Helix();
 			builder = new HelixBuilder(helix);
 			justifyPieces = new ArrayList();

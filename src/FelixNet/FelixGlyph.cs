@@ -38,7 +38,7 @@ namespace Drasalix.FelixNet
 				Point windowPoint=new Point(size.Width + loc.X + size.Width/2,
 					loc.Y + size.Height/2);
 				windowPoint=new Point(loc.X+x,loc.Y+y);
-				Rectangle r=new Rectangle(-5, windowPoint.Y-5,
+				Rectangle r=new Rectangle(windowPoint.X-5, windowPoint.Y-5,
 					10,10);
 				return r;
 			}

@@ -450,6 +450,12 @@ namespace Drasalix.FelixNet
 					lengthTextBox.ReadOnly = true;
 					connection.setLength (PreferredLength);
 				}
+				else if (connection.isMinimumLength())
+				{
+					radioMinimumLength.Checked = true;
+					lengthTextBox.ReadOnly = true;
+					connection.setLength (PreferredLength);
+				}
 				else 
 				{
 					radioFixedLength.Checked = true;

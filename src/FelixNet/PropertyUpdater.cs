@@ -181,7 +181,10 @@ namespace Drasalix.FelixNet
         {
             try
             {
-                transaction.Commit();
+                if (transaction != null)
+                {
+                    transaction.Commit();
+                }
                 transaction = null;
                 editor.Panel.ResumeLayout(false);
                 editor.InformListeners();

@@ -74,6 +74,14 @@ namespace RapidLayout.Tests {
 			panel.HorizontalGuides.Add(lower);
 		}
 
+		HorizontalAligner alignBoth() {
+			HorizontalAligner aligner = new HorizontalAligner(Drasalix.RapidLayout.HorizontalAlignment.DEFAULT);
+			aligner.Controls.Add(first);
+			aligner.Controls.Add(second);
+			panel.HorizontalAligners.Add(aligner);
+			return aligner;
+		}
+
 		[Fact]
 		public void RemovingAGuideLeavesWhatNamedItOnTheBorderWithItsKind() {
 			Assert.Equal(new object[] { first }, HelixDesignHelper.GetControlsWithConnectionToComponent(panel, guide).ToArray());
@@ -91,10 +99,7 @@ namespace RapidLayout.Tests {
 
 		[Fact]
 		public void RemovingAControlTakesItOutOfItsAlignerAndAnEmptyAlignerLeavesThePanel() {
-			HorizontalAligner aligner = new HorizontalAligner(Drasalix.RapidLayout.HorizontalAlignment.DEFAULT);
-			aligner.Controls.Add(first);
-			aligner.Controls.Add(second);
-			panel.HorizontalAligners.Add(aligner);
+			HorizontalAligner aligner = alignBoth();
 			ArrayList removed = new ArrayList();
 			panel.AlignerRemoved += delegate(object sender, AlignerEventArgs e) { removed.Add(e.Aligner); };
 			Assert.Same(aligner, HelixDesignHelper.GetAligner(panel.GetConnections(first).Width));
@@ -114,6 +119,27 @@ namespace RapidLayout.Tests {
 			HelixDesignHelper.SetConnectedObjectWidth(panel, new InternalConnection(Constraint.Fixed, 77), HelixDesignHelper.GetHelixLayout(panel).getConnectedObject(second));
 			HelixDesignHelper.PerformLayoutDesignMode(panel);
 			Assert.Equal(77, second.Width);
+		}
+
+		class PanelEditor : DesignEditor {
+			internal RapidLayoutPanel panel;
+			public override Control Control { get { return panel; } }
+		}
+
+		[Fact]
+		public void ANewLayoutTakesTheOldJustifyMarksOffTheBoard() {
+			HorizontalAligner aligner = alignBoth();
+			PanelEditor editor = new PanelEditor();
+			editor.panel = panel;
+			System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			typeof(DesignEditor).GetField("helix", own).SetValue(editor, HelixDesignHelper.GetHelix(panel));
+			drasalix.chess.BoardLayer marks = (drasalix.chess.BoardLayer)typeof(DesignEditor).GetField("alignmentLayer", own).GetValue(editor);
+			editor.refreshJustify();
+			editor.updateJustify();
+			Assert.Single(marks.getPieces());
+			editor.newLayout();
+			editor.updateJustify();
+			Assert.Empty(marks.getPieces());
 		}
 
 		[Fact]
@@ -206,6 +232,32 @@ namespace RapidLayout.Tests {
 			int preferredWidth = button.GetPreferredSize(Size.Empty).Width;
 			Assert.NotEqual(button.GetPreferredSize(Size.Empty).Height, preferredWidth);
 			Assert.Equal("" + preferredWidth, part(popup, "lengthTextBox").Text);
+			popup.NewCurrent(edit(6, false, Connection.MINIMUM_LENGTH, 0));
+			Assert.True(((RadioButton)part(popup, "radioMinimumLength")).Checked);
+			Assert.False(((RadioButton)part(popup, "radioFixedLength")).Checked);
+		}
+
+		[Fact]
+		public void SelectingASideShowsThatSidesConnectionInTheEditorsPopup() {
+			edit(0, false, Connection.PREFERRED_LENGTH, 0);
+			edit(1, false, Connection.FIXED_LENGTH, 12);
+			Form popup = (Form)typeof(ConnectionPopupEditor).GetField("externalPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+			Assert.True(((RadioButton)part(popup, "radioFixedLength")).Checked);
+			Assert.Equal("12", part(popup, "lengthTextBox").Text);
+		}
+
+		[Fact]
+		public void ConnectionEditorLeavesTheFlexibilityBoxAsTypedUntilItIsLeft() {
+			ConnectionEditor connectionEditor = new ConnectionEditor();
+			connectionEditor.editor = new DesignEditor();
+			Connection connection = edit(1, true, Connection.FIXED_LENGTH, 0);
+			connection.setFlexibility(4);
+			connectionEditor.selectSide(panel.GetConnectedObject(button), 1);
+			TextBox flexibility = (TextBox)part(connectionEditor, "flexibility");
+			Assert.Equal("4", flexibility.Text);
+			flexibility.Text = "";
+			Assert.Equal("", flexibility.Text);
+			Assert.Equal(4, connection.getFlexibility());
 		}
 
 		[Fact]
