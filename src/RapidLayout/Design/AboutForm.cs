@@ -180,8 +180,8 @@ namespace Drasalix.RapidLayout.Design
 
         private void udpateButton_Click(object sender, System.EventArgs e)
         {
-            // Version is formatted with the current culture, so 1.5 may be sent as "1,5".
-            System.Diagnostics.Process.Start("http://drasalix.example/rla/checkVersion.php?version=" + Version);
+            // Version is sent in the invariant culture, so 1.5 is "1.5" whatever the machine's culture.
+            System.Diagnostics.Process.Start("http://drasalix.example/rla/checkVersion.php?version=" + Version.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private void okButton_Click(object sender, System.EventArgs e)

@@ -390,6 +390,7 @@ namespace Drasalix.RapidLayout.Design
 			about.Designer = this;
 			about.SetLabel();
 			about.ShowDialog();
+			about.Dispose();
 		}
 
 		/// <summary>
@@ -466,8 +467,8 @@ namespace Drasalix.RapidLayout.Design
 		}
 
 		/// <summary>
-		/// The Control, Panel and Layout subscriptions are not removed here. GetDesignSurface() is
-		/// called without the null check that Initialize uses.
+		/// The Control, Panel and Layout subscriptions are not removed here. As in Initialize, the
+		/// design surface's handlers are removed only when there is a design surface.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
@@ -496,14 +497,16 @@ namespace Drasalix.RapidLayout.Design
 					new DesignerTransactionCloseEventHandler(
 						this.RapidLayoutPanelDesigner_TransactionClosing);
 
-				GetDesignSurface().Loaded -=
-					new LoadedEventHandler(this.RapidLayoutPanelDesigner_Loaded);
+				if(GetDesignSurface() != null) {
+					GetDesignSurface().Loaded -=
+						new LoadedEventHandler(this.RapidLayoutPanelDesigner_Loaded);
 
-				GetDesignSurface().Unloading -=
-					new EventHandler(this.RapidLayoutPanelDesigner_Unloading);
+					GetDesignSurface().Unloading -=
+						new EventHandler(this.RapidLayoutPanelDesigner_Unloading);
 
-				GetDesignSurface().Unloaded -=
-					new EventHandler(this.RapidLayoutPanelDesigner_Unloaded);
+					GetDesignSurface().Unloaded -=
+						new EventHandler(this.RapidLayoutPanelDesigner_Unloaded);
+				}
 			}
 
 			base.Dispose(disposing);
@@ -1690,7 +1693,7 @@ namespace Drasalix.RapidLayout.Design
 						}
 						if(lastAddedControl is Label &&
 							(connections.Right.Component is
-								Guide)) {
+								Guide) && closestLeft != null) {
 
 							Connections cr = Panel.GetConnections(
 								closestLeft);
@@ -2014,13 +2017,18 @@ namespace Drasalix.RapidLayout.Design
 		{
 			base.OnPaintAdornments(pe);
 			Paint(pe);
-			Pen pen = new Pen(new SolidBrush(System.Drawing.Color.Black), 1);
+			Brush black = new SolidBrush(System.Drawing.Color.Black);
+			Pen pen = new Pen(black, 1);
 			pen.DashStyle = DashStyle.Dash;
 			pe.Graphics.DrawRectangle(pen, 0, 0, Control.ClientSize.Width - 1, Control.ClientSize.Height - 1);
+			pen.Dispose();
+			black.Dispose();
 			if(!IsLicensed) {
 				Brush brush = new SolidBrush(System.Drawing.Color.Red);
 				Font font = new Font("Arial",12, FontStyle.Bold, GraphicsUnit.Point);
 				pe.Graphics.DrawString("Unlicensed Rapid Layout.NET", font, brush, 5, 5);
+				font.Dispose();
+				brush.Dispose();
 			}
 		}
 	}
