@@ -203,9 +203,9 @@ namespace Drasalix.FelixNet {
 		/// Listeners are suspended while the piece is made and selected so the board sees one
 		/// change; the new bar replaces any previous selection.
 		/// </summary>
-		public void addBar(Guide xBar) {
+		public void addBar(Guide guide) {
 			board.suspendInformingListeners();
-			HelixBar bar = HelixDesignHelper.GetProxy(xBar);
+			HelixBar bar = HelixDesignHelper.GetProxy(guide);
 			BarPiece piece = createBarPiece(bar);
 			addCreatedBarPiece(piece);
 			board.clearSelection();

@@ -25,7 +25,7 @@ namespace Drasalix.FelixNet
         public override bool OnMouseDown(Glyph g, MouseButtons button, Point mouseLoc)
         {
             glyph.message = "";
-            glyph.message3 = "Down";
+            glyph.buttonMessage = "Down";
             // The designer's result is passed on as the handled flag the behavior service reads.
             return designer.OnGlyphMouseDown(button, mouseLoc);
         }
@@ -33,21 +33,21 @@ namespace Drasalix.FelixNet
         public override bool OnMouseUp(Glyph g, MouseButtons button)
         {
             glyph.message = "";
-            glyph.message3 = "Up";
+            glyph.buttonMessage = "Up";
             return designer.OnGlyphMouseUp(button);
         }
  
         public override bool OnMouseLeave(Glyph g)
         {
             glyph.message = "";
-            glyph.message2 = "Leave";
+            glyph.enterLeaveMessage = "Leave";
             return designer.OnGlyphMouseLeave();
         }
  
         public override bool OnMouseEnter(Glyph g)
         {
             glyph.message = "";
-            glyph.message2 = "Enter";
+            glyph.enterLeaveMessage = "Enter";
             return designer.OnGlyphMouseEnter();
         }
  
@@ -61,8 +61,8 @@ namespace Drasalix.FelixNet
  
         public override bool OnMouseMove(Glyph g, MouseButtons buttons, Point mouseLoc)
         {
-            glyph.message2 = "";
-            glyph.message3 = "";
+            glyph.enterLeaveMessage = "";
+            glyph.buttonMessage = "";
             // A move clears the Enter/Leave and Down/Up texts, so only the move text and the
             // designer's down value remain shown.
             glyph.message = "move " + designer.down;

@@ -12,8 +12,8 @@ namespace Drasalix.FelixNet
 		public int x=20;
 		public int y=20;
 		public string message="";
-		public string message2="";
-		public string message3="";
+		public string enterLeaveMessage="";
+		public string buttonMessage="";
 		public string message4="";
 		public FelixGlyph(BehaviorService behavior,BoardDesigner designer):base(new FelixBehavior(behavior,designer)){
 			this.behavior=behavior;

@@ -16,7 +16,7 @@ namespace Drasalix.RapidLayout.Design
         public RapidLayoutPanelDesigner Designer;
         private RapidLayoutPanel rapidLayoutPanel1;
         private System.Windows.Forms.Button licenseButton;
-        private System.Windows.Forms.Button udpateButton;
+        private System.Windows.Forms.Button updateButton;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Label aboutLabel;
         private HorizontalGuide horizontalGuide1;
@@ -52,7 +52,7 @@ namespace Drasalix.RapidLayout.Design
             this.licenseButton = new System.Windows.Forms.Button();
             this.okButton = new System.Windows.Forms.Button();
             this.horizontalGuide1 = new Drasalix.RapidLayout.HorizontalGuide();
-            this.udpateButton = new System.Windows.Forms.Button();
+            this.updateButton = new System.Windows.Forms.Button();
             this.rapidLayoutPanel1 = new Drasalix.RapidLayout.RapidLayoutPanel();
             this.aboutLabel = new System.Windows.Forms.Label();
             this.rapidLayoutPanel1.SuspendLayout();
@@ -65,7 +65,7 @@ namespace Drasalix.RapidLayout.Design
             connections1.Bottom = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Parent, Drasalix.RapidLayout.Side.Bottom);
             connections1.Height = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
             connections1.Left = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Parent, Drasalix.RapidLayout.Side.Left);
-            connections1.Right = new Drasalix.RapidLayout.ExternalConnection(this.udpateButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Left);
+            connections1.Right = new Drasalix.RapidLayout.ExternalConnection(this.updateButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Left);
             connections1.Top = new Drasalix.RapidLayout.ExternalConnection(this.horizontalGuide1, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Top);
             connections1.Width = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
             this.rapidLayoutPanel1.SetConnections(this.licenseButton, connections1);
@@ -83,7 +83,7 @@ namespace Drasalix.RapidLayout.Design
             this.okButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             connections2.Bottom = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Bottom);
             connections2.Height = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
-            connections2.Left = new Drasalix.RapidLayout.ExternalConnection(this.udpateButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Right);
+            connections2.Left = new Drasalix.RapidLayout.ExternalConnection(this.updateButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Right);
             connections2.Right = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Right);
             connections2.Top = new Drasalix.RapidLayout.ExternalConnection(this.horizontalGuide1, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Bottom);
             connections2.Width = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
@@ -101,29 +101,29 @@ namespace Drasalix.RapidLayout.Design
             this.horizontalGuide1.Bottom = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Bottom);
             this.horizontalGuide1.Top = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Parent, Drasalix.RapidLayout.Side.Top);
             // 
-            // udpateButton
+            // updateButton
             // 
-            this.udpateButton.AutoSize = true;
-            this.udpateButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this.updateButton.AutoSize = true;
+            this.updateButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             connections3.Bottom = new Drasalix.RapidLayout.ExternalConnection(Drasalix.RapidLayout.Constraint.Parent, Drasalix.RapidLayout.Side.Bottom);
             connections3.Height = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
             connections3.Left = new Drasalix.RapidLayout.ExternalConnection(this.licenseButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Right);
             connections3.Right = new Drasalix.RapidLayout.ExternalConnection(this.okButton, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Left);
             connections3.Top = new Drasalix.RapidLayout.ExternalConnection(this.horizontalGuide1, Drasalix.RapidLayout.Constraint.Value, Drasalix.RapidLayout.Side.Top);
             connections3.Width = new Drasalix.RapidLayout.InternalConnection(Drasalix.RapidLayout.Constraint.Value);
-            this.rapidLayoutPanel1.SetConnections(this.udpateButton, connections3);
-            this.udpateButton.Location = new System.Drawing.Point(203, 129);
-            this.udpateButton.Name = "udpateButton";
-            this.udpateButton.Size = new System.Drawing.Size(101, 23);
-            this.udpateButton.TabIndex = 2;
-            this.udpateButton.Text = "Check for Update";
-            this.udpateButton.UseVisualStyleBackColor = true;
-            this.udpateButton.Click += new System.EventHandler(this.udpateButton_Click);
+            this.rapidLayoutPanel1.SetConnections(this.updateButton, connections3);
+            this.updateButton.Location = new System.Drawing.Point(203, 129);
+            this.updateButton.Name = "updateButton";
+            this.updateButton.Size = new System.Drawing.Size(101, 23);
+            this.updateButton.TabIndex = 2;
+            this.updateButton.Text = "Check for Update";
+            this.updateButton.UseVisualStyleBackColor = true;
+            this.updateButton.Click += new System.EventHandler(this.updateButton_Click);
             // 
             // rapidLayoutPanel1
             // 
             this.rapidLayoutPanel1.Controls.Add(this.licenseButton);
-            this.rapidLayoutPanel1.Controls.Add(this.udpateButton);
+            this.rapidLayoutPanel1.Controls.Add(this.updateButton);
             this.rapidLayoutPanel1.Controls.Add(this.okButton);
             this.rapidLayoutPanel1.Controls.Add(this.aboutLabel);
             this.rapidLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -178,7 +178,7 @@ namespace Drasalix.RapidLayout.Design
                 (License == null ? "No valid license" : "Licensed to: " + License.LicensedTo);
         }
 
-        private void udpateButton_Click(object sender, System.EventArgs e)
+        private void updateButton_Click(object sender, System.EventArgs e)
         {
             // Version is sent in the invariant culture, so 1.5 is "1.5" whatever the machine's culture.
             System.Diagnostics.Process.Start("http://drasalix.example/rla/checkVersion.php?version=" + Version.ToString(System.Globalization.CultureInfo.InvariantCulture));

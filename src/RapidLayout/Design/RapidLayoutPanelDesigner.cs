@@ -1532,9 +1532,9 @@ namespace Drasalix.RapidLayout.Design
 				// the new control is put into that link.
 				if(closestBottom != null && closestTop != null) {
 
-					Connections btl = Panel.GetConnections(closestBottom);
-					if(btl.Bottom.IsReversible &&
-						btl.Bottom.Component == closestTop) {
+					Connections closestBottomConnections = Panel.GetConnections(closestBottom);
+					if(closestBottomConnections.Bottom.IsReversible &&
+						closestBottomConnections.Bottom.Component == closestTop) {
 
 						mods.Add(closestBottom);
 						PropertyUpdater.Changing(closestBottom);
@@ -1545,34 +1545,34 @@ namespace Drasalix.RapidLayout.Design
 							closestBottom;
 						connections.Top.Side = Side.BOTTOM;
 
-						Connections ctl = Panel.GetConnections(
+						Connections closestTopConnections = Panel.GetConnections(
 							closestTop);
 
-						connections.Bottom.CopyFrom(btl.Bottom);
-						ctl.Top.Component =
+						connections.Bottom.CopyFrom(closestBottomConnections.Bottom);
+						closestTopConnections.Top.Component =
 							lastAddedControl;
 
-						btl.Bottom.Component = lastAddedControl;
-						btl.Bottom.Side = Side.TOP;
-						btl.Bottom.Constraint = Constraint.FIXED;
+						closestBottomConnections.Bottom.Component = lastAddedControl;
+						closestBottomConnections.Bottom.Side = Side.TOP;
+						closestBottomConnections.Bottom.Constraint = Constraint.FIXED;
 
 						if(closestBottom.GetType().Equals(
 							closestTop.GetType())) {
 
 							connections.Height.CopyFrom(
-								btl.Height);
+								closestBottomConnections.Height);
 							connections.Width.CopyFrom(
-								btl.Width);
+								closestBottomConnections.Width);
 
 							if(closestBottom.GetType() ==
 								lastAddedControl.GetType() &&
 								connections.Left.Component ==
-								btl.Left.Component &&
+								closestBottomConnections.Left.Component &&
 								connections.Right.Component ==
-								btl.Right.Component) {
-								connections.Left.CopyFrom(btl.Left);
+								closestBottomConnections.Right.Component) {
+								connections.Left.CopyFrom(closestBottomConnections.Left);
 								connections.Right.CopyFrom(
-									btl.Right);
+									closestBottomConnections.Right);
 								connected = true;
 							}
 
@@ -1585,9 +1585,9 @@ namespace Drasalix.RapidLayout.Design
 				}
 				if(closestRight != null && closestLeft != null) {
 
-					Connections rll = Panel.GetConnections(closestRight);
-					if(rll.Right.IsReversible &&
-						rll.Right.Component == closestLeft) {
+					Connections closestRightConnections = Panel.GetConnections(closestRight);
+					if(closestRightConnections.Right.IsReversible &&
+						closestRightConnections.Right.Component == closestLeft) {
 
 						mods.Add(closestRight);
 						PropertyUpdater.Changing(closestRight);
@@ -1598,33 +1598,33 @@ namespace Drasalix.RapidLayout.Design
 							closestRight;
 						connections.Left.Side = Side.RIGHT;
 
-						Connections cll = Panel.GetConnections(
+						Connections closestLeftConnections = Panel.GetConnections(
 							closestLeft);
 
-						connections.Right.CopyFrom(rll.Right);
-						cll.Left.Component =
+						connections.Right.CopyFrom(closestRightConnections.Right);
+						closestLeftConnections.Left.Component =
 							lastAddedControl;
 
-						rll.Right.Component = lastAddedControl;
-						rll.Right.Side = Side.LEFT;
-						rll.Right.Constraint = Constraint.FIXED;
+						closestRightConnections.Right.Component = lastAddedControl;
+						closestRightConnections.Right.Side = Side.LEFT;
+						closestRightConnections.Right.Constraint = Constraint.FIXED;
 
 						if(closestRight.GetType().Equals(
 							closestLeft.GetType())) {
 							connections.Height.CopyFrom(
-								rll.Height);
+								closestRightConnections.Height);
 							connections.Width.CopyFrom(
-								rll.Width);
+								closestRightConnections.Width);
 
 							if(closestRight.GetType() ==
 								lastAddedControl.GetType() &&
 								connections.Top.Component ==
-								rll.Top.Component &&
+								closestRightConnections.Top.Component &&
 								connections.Bottom.Component ==
-								rll.Bottom.Component) {
-								connections.Top.CopyFrom(rll.Top);
+								closestRightConnections.Bottom.Component) {
+								connections.Top.CopyFrom(closestRightConnections.Top);
 								connections.Bottom.CopyFrom(
-									rll.Bottom);
+									closestRightConnections.Bottom);
 								connected = true;
 							}
 
@@ -1695,9 +1695,9 @@ namespace Drasalix.RapidLayout.Design
 							(connections.Right.Component is
 								Guide) && closestLeft != null) {
 
-							Connections cr = Panel.GetConnections(
+							Connections closestLeftConnections = Panel.GetConnections(
 								closestLeft);
-							if(cr.Left.Component ==
+							if(closestLeftConnections.Left.Component ==
 								connections.Right.Component) {
 								connections.Top.Component =
 									closestLeft;
@@ -1802,19 +1802,19 @@ namespace Drasalix.RapidLayout.Design
 		void doLocationChanged(object sender)
 		{
 
-			bool autoer = false;
+			bool autoLocated = false;
 
 			if(lastAddedControl != null &&
 				lastAddedControl == sender &&
 				mouseDragEnd) {
 
-				autoer = AutoLocatedNewObject();
+				autoLocated = AutoLocatedNewObject();
 
 			}
 
 			lastAddedControl = null;
 
-			if(!autoer) {
+			if(!autoLocated) {
 
 				StartChange();
 
