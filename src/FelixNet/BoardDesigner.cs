@@ -67,8 +67,7 @@ namespace Drasalix.FelixNet
 
 		public DesignSurface GetDesignSurface()
 		{
-			Type digType = typeof(DesignSurface);
-			return (DesignSurface)GetService(digType);
+			return (DesignSurface)GetService(typeof(DesignSurface));
 		}
 
 		protected override void OnMouseEnter()
@@ -277,26 +276,22 @@ namespace Drasalix.FelixNet
 		/// </summary>
 		private drasalix.chess.mouse.MouseEvent mouseEvent(Point p)
 		{
-			drasalix.chess.mouse.MouseEvent mouseEvent = new drasalix.chess.mouse.MouseEvent(0,0,p.X,p.Y,0,false);
-			return mouseEvent;
+			return new drasalix.chess.mouse.MouseEvent(0,0,p.X,p.Y,0,false);
 		}
 
 		private drasalix.chess.mouse.MouseEvent mouseEvent(Point p, int clickCount)
 		{
-			drasalix.chess.mouse.MouseEvent mouseEvent = new drasalix.chess.mouse.MouseEvent(0,0,p.X,p.Y,clickCount,false);
-			return mouseEvent;
+			return new drasalix.chess.mouse.MouseEvent(0,0,p.X,p.Y,clickCount,false);
 		}
 
 		private drasalix.chess.mouse.MouseEvent mouseEvent(MouseEventArgs e)
 		{
-			drasalix.chess.mouse.MouseEvent mouseEvent = new drasalix.chess.mouse.MouseEvent(0,0,e.X,e.Y,e.Clicks,false);
-			return mouseEvent;
+			return new drasalix.chess.mouse.MouseEvent(0,0,e.X,e.Y,e.Clicks,false);
 		}
 
 		private drasalix.chess.mouse.MouseEvent mouseEventDouble(MouseEventArgs e)
 		{
-			drasalix.chess.mouse.MouseEvent mouseEvent = new drasalix.chess.mouse.MouseEvent(0,0,e.X,e.Y,2,false);
-			return mouseEvent;
+			return new drasalix.chess.mouse.MouseEvent(0,0,e.X,e.Y,2,false);
 		}
 
 		/// <summary>
@@ -304,8 +299,7 @@ namespace Drasalix.FelixNet
 		/// </summary>
 		private drasalix.chess.mouse.MouseEvent mouseEvent(EventArgs e)
 		{
-			drasalix.chess.mouse.MouseEvent mouseEvent = new drasalix.chess.mouse.MouseEvent(0,0,0,0,0,false);
-			return mouseEvent;
+			return new drasalix.chess.mouse.MouseEvent(0,0,0,0,0,false);
 		}
 
 		private void CBoardView_MouseClick(object sender, MouseEventArgs e)

@@ -295,10 +295,8 @@ namespace Drasalix.FelixNet {
 		}
 
 		public Control getControl(ConnectedObject connectedObject) {
-			Object helixComponent = connectedObject.getObject();
-			HelixComponent hc = (HelixComponent) helixComponent;
-			Control control = ((HComponent)hc.getObject()).get();
-			return control;
+			HelixComponent hc = (HelixComponent) connectedObject.getObject();
+			return ((HComponent)hc.getObject()).get();
 		}
 
 		/// <summary>
@@ -498,8 +496,7 @@ namespace Drasalix.FelixNet {
 		public int getOuterBorderRight() {
 			Size outerSize = formSize();
 			if (outerSize.Width < Control.Right + 8) {
-				Size formSize = this.formSize();
-				return formSize.Width - Control.Left + 8;
+				return formSize().Width - Control.Left + 8;
 			} else {
 				return Control.Size.Width + 4;
 			}
@@ -689,7 +686,7 @@ namespace Drasalix.FelixNet {
 			Set justifyGroups = new HashSet();
 			iterator = selectedPieces.iterator();
 			while (iterator.hasNext()) {
-				object entity = (object)iterator.next();
+				object entity = iterator.next();
 				if (entity is ComponentPiece) {
 					component = (ComponentPiece)entity;
 					if (component.getRim().isSelected()) {
@@ -899,7 +896,6 @@ namespace Drasalix.FelixNet {
 						object entity = iterator.next();
 						if (entity is ComponentPiece) {
 							ComponentPiece piece = (ComponentPiece)entity;
-							Control control = getControl(piece.getConnectedObject());
 							ExternalPiece externalPiece = piece.getExternalPiece(side);
 							if (externalPiece != null) {
 								externalPiece.copyIfReversible();

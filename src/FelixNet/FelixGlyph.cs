@@ -34,21 +34,14 @@ namespace Drasalix.FelixNet
 				if(behavior==null)return new Rectangle(0,0,0,0);
 				if(designer==null || designer.Control==null)return new Rectangle(0,0,0,0);
 				Point loc=behavior.ControlToAdornerWindow(designer.Control);
-				Size size=designer.Control.ClientSize;
-				Point windowPoint=new Point(size.Width + loc.X + size.Width/2,
-					loc.Y + size.Height/2);
-				windowPoint=new Point(loc.X+x,loc.Y+y);
-				Rectangle r=new Rectangle(windowPoint.X-5, windowPoint.Y-5,
+				Point windowPoint=new Point(loc.X+x,loc.Y+y);
+				return new Rectangle(windowPoint.X-5, windowPoint.Y-5,
 					10,10);
-				return r;
 			}
 		}
 		public override Cursor GetHitTest(Point p) {
 			if(designer.Control==null)return null;
-			Point loc=behavior.ControlToAdornerWindow(designer.Control);
-			Cursor cursor=designer.GetGlyphHitTest(p);
-			if(cursor==null)return null;
-			return cursor;
+			return designer.GetGlyphHitTest(p);
 		}
 		public override void Paint(PaintEventArgs pe) {
 			designer.PaintLayer(pe);

@@ -128,9 +128,6 @@ namespace Drasalix.RapidLayout.Design
 				loadingOrUnloading = false;
 			}
 
-			IDesignerHost iHost = (
-				IDesignerHost) this.GetService(typeof(IDesignerHost));
-
 			this.Control.Layout +=
 				new LayoutEventHandler(this.Control_Layout);
 
@@ -1066,8 +1063,7 @@ namespace Drasalix.RapidLayout.Design
 			PY -= Y1;
 			double dot = PX * X2 + PY * Y2;
 			double projlenSq = dot * dot / (X2 * X2 + Y2 * Y2);
-			double lenSq = PX * PX + PY * PY - projlenSq;
-			return lenSq;
+			return PX * PX + PY * PY - projlenSq;
 		}
 
 		/// <summary>
@@ -1654,7 +1650,7 @@ namespace Drasalix.RapidLayout.Design
 							Left.Component).Distance;
 					int rLocation =
 						(connections.Right.Component == null) ?
-						(((System.Windows.Forms.Panel) Panel).Width) :
+						Panel.Width :
 						((Guide) connections.Right.
 							Component).Distance;
 					
@@ -1735,7 +1731,7 @@ namespace Drasalix.RapidLayout.Design
 							Top.Component).Distance;
 					int bLocation =
 						(connections.Bottom.Component == null) ?
-						(((System.Windows.Forms.Panel) Panel).Height) :
+						Panel.Height :
 						((Guide) connections.Bottom.
 							Component).Distance;
 					
