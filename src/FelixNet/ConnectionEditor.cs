@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using drasalix.chess;
 using drasalix.felix;
 using drasalix.helix;
 using drasalix.helix.core;
@@ -390,38 +391,37 @@ namespace Drasalix.FelixNet {
 					left.Text = "None";
 					right.Text = "None";
 
-					// Side codes used throughout: 0 left, 1 right, 2 top, 3 bottom.
-					setLabel(top, 2);
-					setLabel(bottom, 3);
-					setDisplay(2);
-					setDisplay(3);
+					setLabel(top, BoardSide.TOP);
+					setLabel(bottom, BoardSide.BOTTOM);
+					setDisplay(BoardSide.TOP);
+					setDisplay(BoardSide.BOTTOM);
 				} else {
 					connectionDisplay.editVBar();
 					name.Text = "Vertical Bar";
 					top.Text = "None";
 					bottom.Text = "None";
 
-					setLabel(left, 0);
-					setLabel(right, 1);
-					setDisplay(0);
-					setDisplay(1);
+					setLabel(left, BoardSide.LEFT);
+					setLabel(right, BoardSide.RIGHT);
+					setDisplay(BoardSide.LEFT);
+					setDisplay(BoardSide.RIGHT);
 				}
 			} else {
 				connectionDisplay.editComponent();
 				HComponent hc = (HComponent) connectedObject.getObject().getObject();
 				name.Text = hc.get().Name;
-				setLabel(left, 0);
-				setLabel(right, 1);
-				setLabel(top, 2);
-				setLabel(bottom, 3);
-				setDisplay(0);
-				setDisplay(1);
-				setDisplay(2);
-				setDisplay(3);
-				// Components also load connection types 6 and 7 into the display, in addition to
-				// the four sides.
-				setDisplay(6);
-				setDisplay(7);
+				setLabel(left, BoardSide.LEFT);
+				setLabel(right, BoardSide.RIGHT);
+				setLabel(top, BoardSide.TOP);
+				setLabel(bottom, BoardSide.BOTTOM);
+				setDisplay(BoardSide.LEFT);
+				setDisplay(BoardSide.RIGHT);
+				setDisplay(BoardSide.TOP);
+				setDisplay(BoardSide.BOTTOM);
+				// Components also load their width and height connections into the display, in
+				// addition to the four sides.
+				setDisplay(AnchorDirection.HORIZONTAL);
+				setDisplay(AnchorDirection.VERTICAL);
 			}
 			
 			// The editing fields are loaded last, after the display has been given every
@@ -465,20 +465,20 @@ namespace Drasalix.FelixNet {
 			drasalix.helix.core.ExternalConnection connection = editingObject.getExternalConnection(connectionType);
 			drasalix.helix.core.ConnectedObject connectObject = connection.getConnectToObject();
 			// A connection with no target object is tied to the form border, and its label names
-			// the border side. A side outside 0 to 3 yields "( border)".
+			// the border side. Any other side yields "( border)".
 			if(connectObject == null) {
 				string text = "(";
 				switch(connection.getConnectionSide()) {
-				case 0:
+				case BoardSide.LEFT:
 					text += "left";
 					break;
-				case 1:
+				case BoardSide.RIGHT:
 					text += "right";
 					break;
-				case 2:
+				case BoardSide.TOP:
 					text += "top";
 					break;
-				case 3:
+				case BoardSide.BOTTOM:
 					text += "bottom";
 					break;
 				}
@@ -507,9 +507,9 @@ namespace Drasalix.FelixNet {
             group.setColumns(1);
             group.connect();
 			 
-            group.preferred(12);
-            group.spring(13);
-            group.fix(14, 0);
+            group.preferred(HelixGroup.GAPS);
+            group.spring(HelixGroup.TRAILING_EDGES);
+            group.fix(HelixGroup.LEADING_EDGES, 0);
         }
 
         public void updateConnectionDisplay() {
@@ -584,8 +584,7 @@ namespace Drasalix.FelixNet {
 			}
 			int connectionType = connectionDisplay.getConnectionType();
 			drasalix.helix.core.Connection connection = editingObject.getConnection(connectionType);
-			// Length type codes: 0 preferred, 1 minimum, 2 fixed.
-			connection.setLengthType(2);
+			connection.setLengthType(drasalix.helix.core.Connection.FIXED_LENGTH);
 			connectionDisplay.setConnection(connection, connectionType);
 			connectionDisplay.boardCatchupNow();
 			editor.updateHelix();
@@ -604,7 +603,7 @@ namespace Drasalix.FelixNet {
 			// This handler acts on user clicks, and the radio is visible only when newCurrent
 			// found an InternalConnection.
 			drasalix.helix.core.InternalConnection ic = (drasalix.helix.core.InternalConnection) connection;
-			connection.setLengthType(1);
+			connection.setLengthType(drasalix.helix.core.Connection.MINIMUM_LENGTH);
 			connectionDisplay.setConnection(connection, connectionType);
 			connectionDisplay.boardCatchupNow();
 			editor.updateHelix();
@@ -620,7 +619,7 @@ namespace Drasalix.FelixNet {
 			}			
 			int connectionType = connectionDisplay.getConnectionType();
 			drasalix.helix.core.Connection connection = editingObject.getConnection(connectionType);
-			connection.setLengthType(0);
+			connection.setLengthType(drasalix.helix.core.Connection.PREFERRED_LENGTH);
 			connectionDisplay.setConnection(connection, connectionType);
 			connectionDisplay.boardCatchupNow();
 			editor.updateHelix();

@@ -66,9 +66,9 @@ namespace Drasalix.FelixNet
 			point.Offset(offset.X,offset.Y);
 			editSide = side;
 			this.setEditingObject(connectedObject);
-			// Sides 6 and 7 are the internal width and height connections and use the internal
-			// popup. Every other side uses the external popup.
-			if (side == 6 || side == 7)
+			// The internal width and height connections use the internal popup. Every other side
+			// uses the external popup.
+			if (side == AnchorDirection.HORIZONTAL || side == AnchorDirection.VERTICAL)
 			{
 				if (isConstrainedToParent)
 				{
@@ -144,12 +144,12 @@ namespace Drasalix.FelixNet
 
 		public int getPreferredWidth()
 		{
-			return editingObject.getPreferredLength(6);
+			return editingObject.getPreferredLength(AnchorDirection.HORIZONTAL);
 		}
 		
 		public int getPreferredHeight()
 		{
-			return editingObject.getPreferredLength(7);
+			return editingObject.getPreferredLength(AnchorDirection.VERTICAL);
 		}
 
 		/// <summary>
@@ -186,7 +186,7 @@ namespace Drasalix.FelixNet
 		/// </summary>
 		public bool hasFixedLengthInternal()
 		{
-			return editingObject.getConnection(6).isFixedLength() || editingObject.getConnection(7).isFixedLength();
+			return editingObject.getConnection(AnchorDirection.HORIZONTAL).isFixedLength() || editingObject.getConnection(AnchorDirection.VERTICAL).isFixedLength();
 		}
 
 		/// <summary>

@@ -433,7 +433,7 @@ namespace Drasalix.FelixNet
 			PropertyUpdater.StartTransaction("Connection Fixed Length");
 			PropertyUpdater.ControlSizeSet(ConnectedObject);
 			connection.setStretchy(false);
-			connection.setLengthType(2);
+			connection.setLengthType(drasalix.helix.core.Connection.FIXED_LENGTH);
 			Editor.FixLocation(ConnectedObject);
 			// NewCurrent runs inside the open transaction to re-read the connection and refresh
 			// the panel. Its switchingConnection guard keeps the radios it sets from starting
@@ -453,7 +453,7 @@ namespace Drasalix.FelixNet
 			PropertyUpdater.StartTransaction("Connection Zero Length");
 			PropertyUpdater.ControlSizeSet(ConnectedObject);
 			connection.setStretchy(false);
-			connection.setLengthType(2);
+			connection.setLengthType(drasalix.helix.core.Connection.FIXED_LENGTH);
 			// The length must be 0 here, or NewCurrent would read this back as Fixed Length.
 			connection.setLength(0);
 			NewCurrent(connection);
@@ -473,7 +473,7 @@ namespace Drasalix.FelixNet
 			connection.setStretchy(false);
 			// This length type is paired with the isPreferredLength check in NewCurrent, which
 			// keeps the length box read-only.
-			connection.setLengthType(0);
+			connection.setLengthType(drasalix.helix.core.Connection.PREFERRED_LENGTH);
 			NewCurrent(connection);
 			this.UpdateHelix();
 			PropertyUpdater.Changed(ConnectedObject);
@@ -489,7 +489,7 @@ namespace Drasalix.FelixNet
 			PropertyUpdater.StartTransaction("Connection To Spring");
 			PropertyUpdater.ControlSizeSet(ConnectedObject);
 			connection.setStretchy(true);
-			connection.setLengthType(2);
+			connection.setLengthType(drasalix.helix.core.Connection.FIXED_LENGTH);
 			// The length must be 0 here, or NewCurrent would read this back as Spring + Fixed
 			// Length.
 			connection.setLength(0);
@@ -508,7 +508,7 @@ namespace Drasalix.FelixNet
 			PropertyUpdater.StartTransaction("Connection To Spring And Fixed");
 			PropertyUpdater.ControlSizeSet(ConnectedObject);
 			connection.setStretchy(true);
-			connection.setLengthType(2);
+			connection.setLengthType(drasalix.helix.core.Connection.FIXED_LENGTH);
 			// A length of 0 would be read back as plain Spring. So it falls back to
 			// PreferredLength, and then to 1 if that is also 0. For example, length 0 with
 			// PreferredLength 0 gives 1.
@@ -532,7 +532,7 @@ namespace Drasalix.FelixNet
 			PropertyUpdater.StartTransaction("Connection To Spring and Preferred");
 			PropertyUpdater.ControlSizeSet(ConnectedObject);
 			connection.setStretchy(true);
-			connection.setLengthType(0);
+			connection.setLengthType(drasalix.helix.core.Connection.PREFERRED_LENGTH);
 			NewCurrent(connection);
 			this.UpdateHelix();
 			PropertyUpdater.Changed(ConnectedObject);

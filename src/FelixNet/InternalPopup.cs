@@ -522,9 +522,8 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (false);
-			// Length type 2 is also used for plain Spring and Spring + Fixed, type 0 for
-			// preferred, and type 1 for minimum.
-			connection.setLengthType (2);
+			// The fixed length type is also used for plain Spring and Spring + Fixed.
+			connection.setLengthType (Connection.FIXED_LENGTH);
 
 			// Fixed lengths pin the control's size. The preferred and minimum handlers do not call
 			// this.
@@ -553,7 +552,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (false);
-			connection.setLengthType (0);
+			connection.setLengthType (Connection.PREFERRED_LENGTH);
 
 			NewCurrent (connection);
 			UpdateHelix();
@@ -576,7 +575,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (false);
-			connection.setLengthType (1);
+			connection.setLengthType (Connection.MINIMUM_LENGTH);
 
 			NewCurrent (connection);
 			UpdateHelix();
@@ -599,7 +598,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (true);
-			connection.setLengthType (2);
+			connection.setLengthType (Connection.FIXED_LENGTH);
 			connection.setLength (0);
 
 			NewCurrent (connection);
@@ -623,7 +622,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (true);
-			connection.setLengthType (0);
+			connection.setLengthType (Connection.PREFERRED_LENGTH);
 
 			NewCurrent (connection);
 			UpdateHelix();
@@ -646,7 +645,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (true);
-			connection.setLengthType (2);
+			connection.setLengthType (Connection.FIXED_LENGTH);
 			// A zero length here would be read back as plain Spring. Fall back to the preferred
 			// size, then to 1 if that is also 0. For example, length 0 with PreferredLength 0 ends
 			// up as 1.
@@ -678,7 +677,7 @@ namespace Drasalix.FelixNet
 			this.PropertyUpdater.ControlSizeSet (ConnectedObject);
 
 			connection.setStretchy (true);
-			connection.setLengthType (1);
+			connection.setLengthType (Connection.MINIMUM_LENGTH);
 
 			NewCurrent (connection);
 			UpdateHelix();

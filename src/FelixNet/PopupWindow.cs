@@ -95,12 +95,10 @@ namespace Drasalix.FelixNet {
                 p.Y = Location.Y;
                 p.Width = Size.Width;
                 p.Height = Size.Height;
-                // 128 is WS_EX_TOOLWINDOW and 134217728 is WS_EX_NOACTIVATE: no taskbar button,
-                // and clicking the popup leaves focus with the designer.
-                p.ExStyle = 128 | 134217728; /* WS_EX_TOOLWINDOW | WS_EX_NOACTIVATE */
-                // -2139095040 is WS_POPUP | WS_BORDER (0x80000000 | 0x00800000) as a signed int,
-                // replacing the caption and frame Form would add.
-                p.Style = -2139095040; /* WS_POPUP | WS_BORDER */
+                // No taskbar button, and clicking the popup leaves focus with the designer.
+                p.ExStyle = WS_EX_TOOLWINDOW | WS_EX_NOACTIVATE;
+                // A bordered popup, replacing the caption and frame Form would add.
+                p.Style = unchecked((int)(WS_POPUP | WS_BORDER));
                 return p;
             }
         }
